@@ -554,7 +554,7 @@ namespace SuperExtruder
         private static void DoInitOnce()
         {
             // The folder must exist already; it is never created here.
-            DirectoryInfo dirInfo = new DirectoryInfo(PathSDK.DirectoryID.PLUGCFG + "\\SuperExtruder");
+            DirectoryInfo dirInfo = new DirectoryInfo(PathSDK.GetDirectoryPath(PathSDK.DirectoryID.PLUGCFG) + "\\SuperExtruder");
             if (dirInfo.Exists)
             {
                 langFullPath = dirInfo.FullName + Path.DirectorySeparatorChar + langFile;
