@@ -1,5 +1,6 @@
 // Plays the host (3ds Max) for the panel, on the stand-ins in stubs/: a plain main window, the
-// panel opened through StartGui, and answers to the two events whose jobs the host finishes.
+// panel opened through StartGui in the no-extruder state, and answers to the two events whose
+// jobs the host finishes.
 // Spinner edits end as MAXScript commands on the console.
 using System;
 using System.Windows;
@@ -17,7 +18,13 @@ namespace SuperExtruderHost
             main.Show();
 
             SuperExtruderGui gui = null;
-            MaxSuperExtruder.OnOpen += (sender, e) => gui = (SuperExtruderGui)sender;
+            // Once the panel is open, the host pushes its state: no extruder yet, so Save, Remove
+            // and the spinners stay off until Add Extruder.
+            MaxSuperExtruder.OnOpen += (sender, e) =>
+            {
+                gui = (SuperExtruderGui)sender;
+                MaxSuperExtruder.UpdateGui(false, false, true, false, false, false, false);
+            };
 
             // A preset from the panel's values: name, seven Singles, four Int32s and a Boolean.
             MaxSuperExtruder.Mxs_SaveAsked += (sender, e) => ((OnSerializeEventArgs)e).mxs_return = new Object[]
