@@ -159,8 +159,8 @@ namespace SuperExtruder
 
         /// <summary>
         /// Returns the current preset and never indexes out of range. If the list is empty, it
-        /// first creates the default preset, saving it to disk if possible. If the index is past
-        /// the end, it returns preset 0.
+        /// first creates the default preset, saving it to disk if possible. If the index is out of
+        /// range, it returns preset 0.
         /// </summary>
         public static Object[] SelectedParams
         {
@@ -180,7 +180,7 @@ namespace SuperExtruder
                     return startParams[0];
                 }
                 else
-                if (iSelectedParams >= startParams.Count)
+                if (iSelectedParams < 0 || iSelectedParams >= startParams.Count)
                 {
                     // Out-of-range falls back to the default preset.
                     return startParams[0];
@@ -1263,18 +1263,19 @@ namespace SuperExtruder
                     }
 
                     // Clearing the combo box resets its selection, and the handler then records -1
-                    // in iSelectedParams; the range check below uses the value read before this.
+                    // in iSelectedParams; the range check below uses the value kept before this.
+                    int selected = MaxSuperExtruder.iSelectedParams;
                     GuiWindow.Ctrl_UserSettings.Items.Clear();
                     // Each preset name becomes a ComboBoxItem, in the same order as startParams.
                     startParams.ForEach(element => GuiWindow.Ctrl_UserSettings.Items.Add(new ComboBoxItem() { Content = (String)element[0] }));
 
                     // Selecting an index out of range is skipped, so the combo box stays
                     // unselected while SelectedParams falls back to preset 0.
-                    if (MaxSuperExtruder.iSelectedParams >= 0 && MaxSuperExtruder.iSelectedParams < startParams.Count)
+                    if (selected >= 0 && selected < startParams.Count)
                     {
                         // Fires the selection handler, which records the index and may notify the
                         // script.
-                        GuiWindow.Ctrl_UserSettings.SelectedIndex = MaxSuperExtruder.iSelectedParams;
+                        GuiWindow.Ctrl_UserSettings.SelectedIndex = selected;
                     }
                 }
                 catch { }
@@ -3374,6 +3375,9 @@ namespace SuperExtruder
                     // Override and save-new share this handler and are told apart by the sender.
                     if (sender == GuiWindow.Ctrl_SaveOverride)
                     {
+                        // With no preset selected, or an index past the list, there is nothing to
+                        // override and nothing is saved.
+                        if (MaxSuperExtruder.iSelectedParams < 0 || MaxSuperExtruder.iSelectedParams >= startParams.Count) return;
                         // Overwriting preset 0 asks for confirmation only when askToOverride is
                         // on.
                         if (MaxSuperExtruder.iSelectedParams == 0 && MaxSuperExtruder.askToOverride)
