@@ -921,6 +921,9 @@ namespace SuperExtruder
                         // The dirty state also zeroes the displayed values through
                         // SwitchInterfaceNoExtruder.
                         SwitchInterfaceNoExtruder();
+                        // The SetValue_* calls in SwitchInterfaceNoExtruder release the lock, so it
+                        // is taken again before the start toggle is cleared.
+                        MxsEventLocked = true;
                         // Forced off under the lock.
                         GuiWindow.Ctrl_StartExtrude.IsChecked = false;
                         GuiWindow.Ctrl_CommitExtrude.IsEnabled = false;
