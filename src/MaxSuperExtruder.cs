@@ -992,7 +992,8 @@ namespace SuperExtruder
         /// Overwrites the user preset file with every entry in startParams, each written under an
         /// element named after the preset. The casts assume the 13-slot layout described at
         /// serializeElementsCount, so an array with another type in a slot throws
-        /// InvalidCastException. The name must be a valid XML element name.
+        /// InvalidCastException. The name is encoded into a valid XML element name, and the loader
+        /// decodes it.
         /// </summary>
         private static void SaveUserFile()
         {
@@ -1010,8 +1011,9 @@ namespace SuperExtruder
                 sw.WriteAttributeString("Version", MaxSuperExtruder.Version.ToString());
                 foreach (Object[] objarr in startParams)
                 {
-                    // The preset name becomes the element name.
-                    sw.WriteStartElement((String)objarr[0]);
+                    // The preset name becomes the element name, encoded so that spaces and other
+                    // characters not allowed in a name do not make the write throw.
+                    sw.WriteStartElement(XmlConvert.EncodeLocalName((String)objarr[0]));
                     // Numbers are written with the current culture, matching the Parse calls in
                     // the loader.
                     sw.WriteElementString("rotationValue", ((Single)objarr[1]).ToString());
@@ -1191,8 +1193,9 @@ namespace SuperExtruder
                                             // A new preset replaces any incomplete one, which is
                                             // discarded.
                                             newElement = new Object[serializeElementsCount];
-                                            // The element name is the preset name.
-                                            newElement[0] = aReader.Name;
+                                            // The element name is the preset name, as encoded by
+                                            // SaveUserFile.
+                                            newElement[0] = XmlConvert.DecodeName(aReader.Name);
                                             // The name counts as the first of the 13 values.
                                             iRead = 1; // here start with 1 as we have the element name at Index 0
                                         }
