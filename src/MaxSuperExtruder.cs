@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows;
@@ -3252,9 +3253,9 @@ namespace SuperExtruder
             MaxWpfRibbonSpinner c = sender as MaxWpfRibbonSpinner;
             if (c != null && !MxsEventLocked)
             {
-                // The decimal is formatted with the current culture, so on a system that uses a
-                // comma separator the command text contains a comma.
-                MaxscriptSDK.ExecuteMaxscriptCommand(String.Format("{0}.ValueChanged {1}", c.MaxscriptCallback, Convert.ToDecimal(c.Value)));
+                // The decimal is formatted with the invariant culture, so the command text has a
+                // point as the separator whatever the system's culture.
+                MaxscriptSDK.ExecuteMaxscriptCommand(String.Format(CultureInfo.InvariantCulture, "{0}.ValueChanged {1}", c.MaxscriptCallback, Convert.ToDecimal(c.Value)));
                 // Same finish step as for int spinners.
                 if (!c.IsMouseCaptured)
                     c.RunButtonUp(c.Value);
