@@ -6,6 +6,7 @@ namespace SuperExtruder
     using System.Reflection;
     using System.Resources;
     using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
     using System.Security.Permissions;
     using System.Windows;
     using System.Windows.Controls;
@@ -685,9 +686,12 @@ namespace SuperExtruder
         private BitmapSource GetBitmapSourceFromHBitmap(Bitmap bt)
         {
             BitmapSource result;
+            IntPtr hBitmap = IntPtr.Zero;
             try
             {
-                BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(bt.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight((int)bt.Width, (int)bt.Height));
+                // The GDI bitmap is copied into the BitmapSource and deleted in finally.
+                hBitmap = bt.GetHbitmap();
+                BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight((int)bt.Width, (int)bt.Height));
                 // A frozen BitmapSource is read-only and can be used from other threads. Freezing
                 // is only tried when CanFreeze reports it is possible.
                 if (bitmapSource.CanFreeze)
@@ -700,8 +704,18 @@ namespace SuperExtruder
             {
                 result = null;
             }
+            finally
+            {
+                if (hBitmap != IntPtr.Zero) DeleteObject(hBitmap);
+            }
             return result;
         }
+
+        /// <summary>
+        /// Frees a GDI object, here the bitmap handle made by GetHbitmap.
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Switches every named control between the light and dark resource sets. Each style is
@@ -930,7 +944,7 @@ namespace SuperExtruder
                     this.label18.Style = (Style)this.FindResource("Label-Style-1");
                     this.label19.Style = (Style)this.FindResource("Label-Style-1");
                     this.label20.Style = (Style)this.FindResource("Label-Style-1");
-                    this.label21.Foreground = (Brush)this.FindResource("CheckboxTextColor-d1");
+                    this.label21.Foreground = (Brush)this.FindResource("CheckMarkBrush-1");
                     this.checkBox1.Style = (Style)this.FindResource("CheckBox-Style-1");
                     this.checkBox2.Style = (Style)this.FindResource("CheckBox-Style-1");
                     this.checkBox3.Style = (Style)this.FindResource("CheckBox-Style-1");
