@@ -1,18 +1,13 @@
 namespace SuperExtruder
 {
     using System;
-    using System.ComponentModel;
     using System.Drawing;
     using System.Reflection;
-    using System.Resources;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.Security.Permissions;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using System.Windows.Interop;
-    using System.Windows.Markup;
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
     using WPFCustomControls;
@@ -21,7 +16,7 @@ namespace SuperExtruder
     /// <summary>
     /// SuperExtruderGui
     /// </summary>
-    public partial class SuperExtruderGui : Window, IComponentConnector
+    public partial class SuperExtruderGui : Window
     {
         /// <summary>
         /// Every spinner gets this same width, so one edit resizes all eleven together.
