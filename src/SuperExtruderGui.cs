@@ -680,30 +680,28 @@ namespace SuperExtruder
         /// </summary>
         private BitmapSource GetBitmapSourceFromHBitmap(Bitmap bt)
         {
-            BitmapSource result;
             IntPtr hBitmap = IntPtr.Zero;
             try
             {
                 // The GDI bitmap is copied into the BitmapSource and deleted in finally.
                 hBitmap = bt.GetHbitmap();
-                BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight((int)bt.Width, (int)bt.Height));
+                BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bt.Width, bt.Height));
                 // A frozen BitmapSource is read-only and can be used from other threads. Freezing
                 // is only tried when CanFreeze reports it is possible.
                 if (bitmapSource.CanFreeze)
                 {
                     bitmapSource.Freeze();
                 }
-                result = bitmapSource;
+                return bitmapSource;
             }
             catch
             {
-                result = null;
+                return null;
             }
             finally
             {
                 if (hBitmap != IntPtr.Zero) DeleteObject(hBitmap);
             }
-            return result;
         }
 
         /// <summary>
