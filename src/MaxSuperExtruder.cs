@@ -3071,57 +3071,57 @@ namespace SuperExtruder
         /// </summary>
         public static void MaxSuperExtruder_OnSpinnerInit(object sender, EventArgs e)
         {
-            SuperExtruderGui windows = sender as SuperExtruderGui;
-            if (windows != null)
+            SuperExtruderGui window = sender as SuperExtruderGui;
+            if (window != null)
             {
                 RibbonItemControl c;
                 // Wrapping a spinner in a RibbonItemControl makes it a child of MidGrid, so it can
                 // belong to only one grid.
-                c = new RibbonItemControl() { Content = windows.spn_CtrlNumbers };
+                c = new RibbonItemControl() { Content = window.spn_CtrlNumbers };
                 // Column 7 in rows 1 to 11 follows the order of labels 2 to 12.
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 1);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_CtrlSize };
+                c = new RibbonItemControl() { Content = window.spn_CtrlSize };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 2);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Segments };
+                c = new RibbonItemControl() { Content = window.spn_Segments };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 3);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Relax };
+                c = new RibbonItemControl() { Content = window.spn_Relax };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 4);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Taper };
+                c = new RibbonItemControl() { Content = window.spn_Taper };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 5);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Curve };
+                c = new RibbonItemControl() { Content = window.spn_Curve };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 6);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Twist };
+                c = new RibbonItemControl() { Content = window.spn_Twist };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 7);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Rotation };
+                c = new RibbonItemControl() { Content = window.spn_Rotation };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 8);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_Offset };
+                c = new RibbonItemControl() { Content = window.spn_Offset };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 9);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_InVec };
+                c = new RibbonItemControl() { Content = window.spn_InVec };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 10);
                 // In and out vectors take rows 10 and 11.
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
 
-                c = new RibbonItemControl() { Content = windows.spn_OutVec };
+                c = new RibbonItemControl() { Content = window.spn_OutVec };
                 Grid.SetColumn(c, 7); Grid.SetRow(c, 11);
-                windows.MidGrid.Children.Add(c);
+                window.MidGrid.Children.Add(c);
             }
         }
 
@@ -3639,7 +3639,7 @@ namespace SuperExtruder
             ToggleButton tg = sender as ToggleButton;
             if (tg != null && !MxsEventLocked)
             {
-                int p = 0; // type value
+                int curveType = 0; // type value
                 // Only a newly checked toggle reaches this branch; an uncheck goes to the re-check
                 // branch.
                 if (tg.IsChecked.Value) // new
@@ -3647,7 +3647,7 @@ namespace SuperExtruder
                     // Locked so that unchecking the others does not re-enter this handler.
                     MxsEventLocked = true;
                     // -1 remains if the sender is not one of the four toggles.
-                    p = -1; // default error value
+                    curveType = -1; // default error value
                     // Each branch clears the other three before reporting, so at most one curve
                     // type is ever checked.
                     if (tg == GuiWindow.Ctrl_CurveTypeA)
@@ -3655,28 +3655,28 @@ namespace SuperExtruder
                         GuiWindow.Ctrl_CurveTypeB.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeC.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeD.IsChecked = false;
-                        p = 1;
+                        curveType = 1;
                     }
                     else if (tg == GuiWindow.Ctrl_CurveTypeB)
                     {
                         GuiWindow.Ctrl_CurveTypeA.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeC.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeD.IsChecked = false;
-                        p = 2;
+                        curveType = 2;
                     }
                     else if (tg == GuiWindow.Ctrl_CurveTypeC)
                     {
                         GuiWindow.Ctrl_CurveTypeA.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeB.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeD.IsChecked = false;
-                        p = 3;
+                        curveType = 3;
                     }
                     else if (tg == GuiWindow.Ctrl_CurveTypeD)
                     {
                         GuiWindow.Ctrl_CurveTypeA.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeB.IsChecked = false;
                         GuiWindow.Ctrl_CurveTypeC.IsChecked = false;
-                        p = 4;
+                        curveType = 4;
                     }
                     // Unlocked before raising the event, so the script's own changes are handled
                     // normally.
@@ -3685,7 +3685,7 @@ namespace SuperExtruder
                     {
                         // The event is only raised for a newly checked toggle, never for the
                         // forced re-check after a second click.
-                        Mxs_CurveType_Changed(sender, new IndexChangedEventArgs(p));
+                        Mxs_CurveType_Changed(sender, new IndexChangedEventArgs(curveType));
                         return;
                     }
                 }
