@@ -1993,222 +1993,222 @@ namespace SuperExtruder
                                         break;
 
                                     case "tip02":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_RemExtruder.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip03":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_AttachToPoly.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip04":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_DetachFromPoly.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip05":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_StartExtrude.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip06":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CommitExtrude.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip07":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EnableFreeze.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip08":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EnableTurboSmooth.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip09":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EnableRelax.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip10":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CurveTypeA.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip11":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CurveTypeB.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip12":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CurveTypeC.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip13":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CurveTypeD.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip14":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_Interpolate.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip15":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_AddPolyMod.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip16":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_ManualRealign.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip19":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CustomButton2.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip20":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CustomButton3.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip21":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_CustomButton4.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip22":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_AddNewClone.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip23":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_RemCurrentClone.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip24":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_RemAllClone.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip25":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EditCurve_Curve.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip26":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EditCurve_Relax.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip27":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EditCurve_Rotation.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip28":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EditCurve_Taper.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip29":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EditCurve_Twist.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip30":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_PrevExtruder.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip31":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_NextExtruder.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip32":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_PrevControls.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip33":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_NextControls.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip34":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_SaveOverride.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip35":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_SaveNew.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip36":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_SaveDelete.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip37":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_PrevClone.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip38":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_NextClone.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip40":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_DuplicateChain.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip41":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_ShiftMaskDown.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip42":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_ShiftMaskUp.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip43":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_EnableHideSpline.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip44":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_DeleteDuplicate.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip45":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_RotateMaskLeft.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip46":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_RotateMaskRight.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip47":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_SelectFromFace.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
                                     case "tip48":
-                                        tip = aReader.ReadElementString(); ;// Set tooltip from language file
+                                        tip = aReader.ReadElementString(); // Set tooltip from language file
                                         GuiWindow.Ctrl_ExecuteBetaFunction.ToolTip = tooltip ? (tip.Length > 0 ? tip : null) : null;  // Disable ToolTips
                                         break;
 
