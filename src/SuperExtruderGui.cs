@@ -823,7 +823,6 @@ namespace SuperExtruder
                     this.label18.Style = (Style)this.FindResource("Label-Style-d1");
                     this.label19.Style = (Style)this.FindResource("Label-Style-d1");
                     this.label20.Style = (Style)this.FindResource("Label-Style-d1");
-                    this.label20.Style = (Style)this.FindResource("Label-Style-d1");
                     // label21 gets only a Foreground brush, not a Style, so any other look it has
                     // comes from the markup alone.
                     this.label21.Foreground = (Brush)this.FindResource("CheckMarkBrush-d1");
